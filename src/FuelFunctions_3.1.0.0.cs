@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using Navigator.Brivetia;
 using System.Data.SqlClient;
 using System.Data.Linq;
-using Navigator.Brivetia.Services.FuelHistory;
 using Navigator.Brivetia.Library.Calculator;
 
 

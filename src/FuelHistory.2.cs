@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Linq.Expressions;
 using Navigator.Brivetia.Library.Calculator;
+using KCommon = Navigator.Brivetia.Services.FuelFunctions;
 
 namespace Navigator.Brivetia.Services.FuelFunctions
 {
