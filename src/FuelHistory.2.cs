@@ -1269,10 +1269,10 @@ namespace Navigator.Brivetia.Services.FuelFunctions
 
                 foreach (var theMean in theMeanDict.Values)
                 {
-                    // A digital reading takes the position of the last fix strictly before its own
-                    // time, so a reading with no earlier fix in the period keeps its default
-                    // coordinates, speed and correctness flag.
-                    var address = theBaseMeasureSet.LastOrDefault(p => p.Position_DateTime < theMean.TimeEvent);
+                    // A digital reading takes the position of the last fix at or before its own
+                    // time, so a fix sent in the same snapshot counts; a reading with no such fix in
+                    // the period keeps its default coordinates, speed and correctness flag.
+                    var address = theBaseMeasureSet.LastOrDefault(p => p.Position_DateTime <= theMean.TimeEvent);
                     if (address != null)
                     {
                         theMean.Latitude = address.Position_Latitude;
