@@ -522,19 +522,19 @@ namespace Navigator.Brivetia.Services.FuelFunctions
                 FuelLevelStateType TimeEventBegin = FuelStateHistory[i - 1];
                 FuelLevelStateType TimeEventFinish = FuelStateHistory[i];
 
-                // A run ends at the first change of state. The code is rechecked at the index
-                // where the run stopped, so it is never skipped over; at the end of the list i is
-                // held at the last index.
+                // A run ends at the first change of state. i is stepped back after the run, so
+                // the for loop's i++ starts the next run at the state that ended this one.
                 while (FuelStateHistory[i].State == CurrCode)
                 {
                     TimeEventFinish = FuelStateHistory[i];
                     i++;
                     if (i > FuelStateHistory.Count - 1)
                     {
-                        i = FuelStateHistory.Count - 1;
+                        i = FuelStateHistory.Count;
                         break;
                     }
                 }
+                i--;
 
                 ScanFuelItemType theItem = new ScanFuelItemType();
                 theItem.BeginPoint = new EventPointType();
@@ -1361,10 +1361,11 @@ namespace Navigator.Brivetia.Services.FuelFunctions
                     i++;
                     if (i > FuelStateHistory.Count - 1)
                     {
-                        i = FuelStateHistory.Count - 1;
+                        i = FuelStateHistory.Count;
                         break;
                     }
                 }
+                i--;
 
                 ScanFuelItemType theItem = new ScanFuelItemType();
                 theItem.BeginPoint = new EventPointType();
