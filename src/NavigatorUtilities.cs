@@ -123,12 +123,12 @@ namespace Navigator.Brivetia.Services.FuelFunctions
         }
 
         /// <summary>
-        /// True when x lies within y plus or minus y*PerCent. PerCent is a fraction: 0.05 allows
-        /// five percent. For a negative y the bounds swap, so nothing matches.
+        /// True when x lies within y plus or minus the size of y times PerCent. PerCent is a
+        /// fraction: 0.05 allows five percent.
         /// </summary>
         public static bool ComapareDecimal(decimal x, decimal y, decimal PerCent)
         {
-            decimal DeltaValue = y*PerCent;
+            decimal DeltaValue = Math.Abs(y)*PerCent;
             decimal Minus = y - DeltaValue;
             decimal Plus = y + DeltaValue;
             return ((decimal.Compare(x, Minus) >= 0) && (decimal.Compare(x, Plus) <= 0));
@@ -373,8 +373,7 @@ namespace Navigator.Brivetia.Services.FuelFunctions
             string retValue = String.Empty;
             for (int i = 0; i < n; i++)
             {
-                // Bytes under 16 print as one digit, so different arrays can give the same text.
-                retValue += MsgId[i].ToString("X");
+                retValue += MsgId[i].ToString("X2");
             }
             return retValue;
         }
