@@ -40,7 +40,6 @@ namespace SqlServerStandIn
     {
         const byte PktBatch = 0x01, PktRpc = 0x03, PktReply = 0x04, PktAttention = 0x06, PktLogin7 = 0x10, PktPrelogin = 0x12;
         const ushort DoneMore = 0x01, DoneError = 0x02, DoneCount = 0x10, DoneAttn = 0x20;
-        static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
 
         readonly TcpClient client;
         readonly NetworkStream stream;
@@ -167,7 +166,7 @@ namespace SqlServerStandIn
                 return;
             }
             w.EnvChange(1, database, "master");
-            w.Byte(0xE3); w.UShort(1 + 1 + 5 + 1); w.Byte(7); w.Byte(5); w.Bytes(Collation); w.Byte(0);
+            w.Byte(0xE3); w.UShort(1 + 1 + 5 + 1); w.Byte(7); w.Byte(5); w.Bytes(TdsWriter.Collation); w.Byte(0);
             string prog = "SQL Server stand-in";
             w.Byte(0xAD); w.UShort(1 + 4 + 1 + prog.Length * 2 + 4);
             w.Byte(1); w.Bytes(new byte[] { 0x74, 0x00, 0x00, 0x04 }); w.BVarChar(prog); w.Bytes(new byte[] { 11, 0, 0, 0 });
@@ -541,6 +540,7 @@ namespace SqlServerStandIn
 
     class TdsWriter
     {
+        public static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
         static readonly DateTime Base1900 = new DateTime(1900, 1, 1);
         readonly MemoryStream ms = new MemoryStream();
 
@@ -583,7 +583,7 @@ namespace SqlServerStandIn
                 switch (c.Type)
                 {
                     case 0x6A: Byte(c.Length); Byte(38); Byte(c.Scale); break;
-                    case 0xE7: UShort(c.Max ? 0xFFFF : 8000); Bytes(new byte[] { 0x09, 0x04, 0xD0, 0x00, 0x34 }); break;
+                    case 0xE7: UShort(c.Max ? 0xFFFF : 8000); Bytes(Collation); break;
                     default: Byte(c.Length); break;
                 }
                 BVarChar(c.Name);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SqlClient;
 
 namespace FuelFunctions.Tests
@@ -9,6 +10,17 @@ namespace FuelFunctions.Tests
         public static readonly string Port = Environment.GetEnvironmentVariable("SQLSTANDIN_PORT") ?? "14330";
         public static readonly string Globe = Connection("GlobeRSU", Port);
         public static readonly string Universal = Connection("UniversalRSU", Port);
+
+        static readonly HashSet<string> seeded = new HashSet<string>();
+
+        /// <summary>Runs a test class's seed once per test run.</summary>
+        public static void SeedOnce(string name, Action seed)
+        {
+            lock (seeded)
+            {
+                if (seeded.Add(name)) seed();
+            }
+        }
 
         public static string Connection(string database, string port)
         {

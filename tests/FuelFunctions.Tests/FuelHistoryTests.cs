@@ -9,16 +9,10 @@ namespace FuelFunctions.Tests
     public class FuelHistoryTests
     {
         static readonly DateTime T0 = new DateTime(2026, 12, 1, 10, 0, 0);
-        static readonly object seedLock = new object();
-        static bool seeded;
 
         public FuelHistoryTests()
         {
-            lock (seedLock)
-            {
-                if (!seeded) Seed();
-                seeded = true;
-            }
+            Db.SeedOnce("FuelHistoryTests", Seed);
         }
 
         static void G(string sql, params object[] values) { Db.Exec(Db.Globe, sql, values); }

@@ -8,16 +8,10 @@ namespace FuelFunctions.Tests
     /// <summary>J1: the fuel-station zones a login may see, loaded by ConnectToDataBases.</summary>
     public class FuelStationTests
     {
-        static readonly object seedLock = new object();
-        static bool seeded;
 
         public FuelStationTests()
         {
-            lock (seedLock)
-            {
-                if (!seeded) Seed();
-                seeded = true;
-            }
+            Db.SeedOnce("FuelStationTests", Seed);
         }
 
         static void Element(int id, string code, string name)

@@ -8,17 +8,11 @@ namespace FuelFunctions.Tests
     /// <summary>J6 and J7: fills found where the vehicle stood in a fuel-station zone loaded by ConnectToDataBases.</summary>
     public class ZoneEventTests
     {
-        static readonly object seedLock = new object();
-        static bool seeded;
         readonly FuelHistory fuel = new FuelHistory("G600", "j6user");
 
         public ZoneEventTests()
         {
-            lock (seedLock)
-            {
-                if (!seeded) Seed();
-                seeded = true;
-            }
+            Db.SeedOnce("ZoneEventTests", Seed);
             Assert.True(fuel.ConnectToDataBases(Db.Globe, Db.Universal));
         }
 
