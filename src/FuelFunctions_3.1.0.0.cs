@@ -575,11 +575,8 @@ namespace Navigator.Brivetia.Services.FuelFunctions
             // shrinks to the odd size below it: ApertureSize 4 gives precind 1 and a window of 3.
             int precind = (ApertureSize - 1) / 2;
 
-            // The output count depends on the aperture. With ApertureSize 3 (precind 1), i runs
-            // 0..Count-1 and every point is kept. With ApertureSize 5 (precind 2) and Count 10, i
-            // runs 1..8, so 8 points come back. Callers must not assume the result lines up index
-            // for index with the source.
-            for (int i = precind - 1; i < theSourceList.Count - (precind - 1); i++)
+            // Every point is kept, so the result lines up index for index with the source.
+            for (int i = 0; i < theSourceList.Count; i++)
             {
                 List<FuelLevelType> theApertureLevels = new List<FuelLevelType>();
                 // Positions before the start of the list are padded with the first point, so early

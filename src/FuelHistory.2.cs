@@ -313,6 +313,7 @@ namespace Navigator.Brivetia.Services.FuelFunctions
                 catch (Exception exx)
                 {
                     Debug.WriteLine("FuelHistory 111 " + exx.ToString());
+                    throw;
                 }
             }
             return Result;
@@ -726,6 +727,7 @@ namespace Navigator.Brivetia.Services.FuelFunctions
                 catch (Exception exx)
                 {
                     Debug.WriteLine("FuelHistory 111 " + exx.ToString());
+                    throw;
                 }
             }
             return Result;

@@ -82,7 +82,7 @@ namespace Navigator.Brivetia.Services.FuelFunctions
             // No size is given, so the length comes from the value.
             refCmd.Parameters.Add(NameParam, SqlDbType.NVarChar);
             refCmd.Parameters[NameParam].IsNullable = true;
-            refCmd.Parameters[NameParam].Value = ValueParam;
+            refCmd.Parameters[NameParam].Value = (object)ValueParam ?? DBNull.Value;
         }
         public static void AddParamStringNull(SqlCommand refCmd, string NameParam, int SizeParam, string ValueParam)
         {
@@ -445,8 +445,9 @@ namespace Navigator.Brivetia.Services.FuelFunctions
 
         public static int CompareIPAdress(string First, string Second)
         {
-            int Int_First = IPAddressToInteger(First);
-            int Int_Second = IPAddressToInteger(Second);
+            // Compared unsigned, so an address from 128.0.0.0 up stays above a lower one.
+            uint Int_First = (uint)IPAddressToInteger(First);
+            uint Int_Second = (uint)IPAddressToInteger(Second);
             return Int_First > Int_Second ? 1 : (Int_First == Int_Second ? 0 : -1);
         }
 

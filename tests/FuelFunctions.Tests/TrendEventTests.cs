@@ -22,6 +22,11 @@ namespace FuelFunctions.Tests
             Assert.Equal(50m, source[1].Volume);
             // no more points than the aperture: the list itself comes back
             Assert.Same(source, fuel.DoMediaFilter(source, 6));
+            // a wider window keeps the edge points too
+            source = History.Of(10, 50, 10, 10, 30, 30, 30, 90, 30, 30);
+            filtered = fuel.DoMediaFilter(source, 5);
+            Assert.Equal(new[] { 10m, 10m, 10m, 30m, 30m, 30m, 30m, 30m, 30m, 30m }, filtered.Select(p => p.Volume).ToArray());
+            Assert.Equal(source.Select(p => p.TimeEvent), filtered.Select(p => p.TimeEvent));
         }
 
         [Fact]

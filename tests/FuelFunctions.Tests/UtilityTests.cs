@@ -18,7 +18,7 @@ namespace FuelFunctions.Tests
         public void CommandHelpersRoundTripThroughTheServer()
         {
             using (var con = new SqlConnection(Db.Globe))
-            using (var cmd = new SqlCommand("SELECT @s AS s, @i AS i, @d AS d, @t AS t, @ns AS ns, @ni AS ni, @nd AS nd, @nt AS nt", con))
+            using (var cmd = new SqlCommand("SELECT @s AS s, @i AS i, @d AS d, @t AS t, @ns AS ns, @ni AS ni, @nd AS nd, @nt AS nt, @nc AS nc", con))
             {
                 NavigatorUtilities.AddParamString(cmd, "@s", 32, "fuel");
                 NavigatorUtilities.AddParamInt(cmd, "@i", 42);
@@ -28,7 +28,8 @@ namespace FuelFunctions.Tests
                 NavigatorUtilities.AddParamIntNull(cmd, "@ni");
                 NavigatorUtilities.AddParamDecimalNull(cmd, "@nd", 3, 10);
                 NavigatorUtilities.AddParamTimeNull(cmd, "@nt");
-                Assert.Equal("SQL : " + cmd.CommandText + " : @s=[fuel]; @i=[42]; @d=[12.375]; @t=[" + Noon + "]; @ns=[]; @ni=[]; @nd=[]; @nt=[]; ",
+                NavigatorUtilities.AddParamCLob(cmd, "@nc", null);
+                Assert.Equal("SQL : " + cmd.CommandText + " : @s=[fuel]; @i=[42]; @d=[12.375]; @t=[" + Noon + "]; @ns=[]; @ni=[]; @nd=[]; @nt=[]; @nc=[]; ",
                     NavigatorUtilities.ParametersToString(cmd));
                 con.Open();
                 using (SqlDataReader r = cmd.ExecuteReader())
@@ -54,6 +55,7 @@ namespace FuelFunctions.Tests
                     Assert.Equal(Noon, NavigatorUtilities.GetValueDateTime(r, "nt", Noon));
                     Assert.False(NavigatorUtilities.GetValueDateTimeEx(r, "nt", ref t));
                     Assert.Equal(new DateTime(0), t);
+                    Assert.False(NavigatorUtilities.TestValueSpecified(r, "nc"));
                 }
             }
         }
@@ -62,7 +64,7 @@ namespace FuelFunctions.Tests
         public void ParametersToStringMarksAMissingValue()
         {
             var cmd = new SqlCommand("SELECT @c");
-            NavigatorUtilities.AddParamCLob(cmd, "@c", null);
+            cmd.Parameters.Add("@c", System.Data.SqlDbType.NVarChar);
             Assert.Equal("SQL : SELECT @c : @c=[(NULL!!!)]; ", NavigatorUtilities.ParametersToString(cmd));
         }
 
@@ -121,6 +123,7 @@ namespace FuelFunctions.Tests
             Assert.Equal(16909060, NavigatorUtilities.IPAddressToInteger("1.2.3.4"));
             Assert.Equal(-1, NavigatorUtilities.CompareIPAdress("10.0.0.2", "10.0.0.10"));
             Assert.Equal(1, NavigatorUtilities.CompareIPAdress("10.0.1.0", "10.0.0.255"));
+            Assert.Equal(1, NavigatorUtilities.CompareIPAdress("192.168.0.1", "10.0.0.1"));
         }
 
         [Fact]

@@ -86,6 +86,14 @@ namespace FuelFunctions.Tests
         }
 
         [Fact]
+        public void ErrorsReachTheCaller()
+        {
+            var fillsOnly = new ScanFuel1MeaningParamSet { FillParams = Method1().FillParams };
+            Assert.Throws<NullReferenceException>(() => fuel.GetFuelEvents(Day(55.75m, 37.601m), fillsOnly, 5));
+            Assert.Throws<NullReferenceException>(() => fuel.GetFuelEvents(Day(55.75m, 37.601m), (ScanFuel2MeaningParamSet)null, 5, 60));
+        }
+
+        [Fact]
         public void EachZoneShapeCountsOnlyInside()
         {
             Assert.Equal(1, fuel.GetFuelEvents(Day(55.75m, 37.601m), Method1(), 5).FillCount);
