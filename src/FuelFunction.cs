@@ -129,10 +129,10 @@ namespace Navigator.Brivetia.Services.FuelFunctions
             xResult.Speed = (int)(xRow.Speed * 1.853M);
             // The GPS fix is accepted when bits 0 and 1 are set and bit 7 is clear in the status
             // mask 0x83.
-            xResult.IsCorrect = (((int)xRow.Position_GPSStatus & 0x83) == 3);
+            xResult.IsCorrect = ((xRow.Position_GPSStatus & 0x83) == 3);
             if (IsDigital)
             {
-                xResult.Volume = this.__CalcDigital((int)xRow.MeanValue);
+                xResult.Volume = this.__CalcDigital(xRow.MeanValue);
             }
             else
             {
@@ -140,11 +140,11 @@ namespace Navigator.Brivetia.Services.FuelFunctions
                 // output is rescaled by the supply.
                 if (IsStabilized)
                 {
-                    xResult.Volume = this.__CalcAnalog((int)xRow.MeanValue);
+                    xResult.Volume = this.__CalcAnalog(xRow.MeanValue);
                 }
                 else
                 {
-                    xResult.Volume = this.__CalcAnalog((int)xRow.MeanValue, (int)xRow.PowerLevel);
+                    xResult.Volume = this.__CalcAnalog(xRow.MeanValue, xRow.PowerLevel);
                 }
             }
             return xResult;
@@ -157,7 +157,7 @@ namespace Navigator.Brivetia.Services.FuelFunctions
             // example, a reading of 3265 gives 3265 / 32.6531 ≈ 99.99. The same divisor is applied
             // to the supply reading in the two-argument overload, so both values end up on one
             // scale.
-            decimal decPower1 = Decimal.Divide(intMeanValue, 326531 / 10000M);
+            decimal decPower1 = Decimal.Divide(intMeanValue, 32.6531M);
             decimal xResult = 0M;
 
             int intCountMax = theFunctionItems.Count - 1;
@@ -166,7 +166,6 @@ namespace Navigator.Brivetia.Services.FuelFunctions
             {
                 if (IsDirect)
                 {
-                    #region FuelHistory, FuelHistory.cs - Блок #1
                     // The table is walked only when the reading is below the last point. At or
                     // beyond the last point, the volume is clamped to the last point's volume.
                     // There is no lower clamp here, so a reading below point 1 interpolates on the
@@ -203,11 +202,9 @@ namespace Navigator.Brivetia.Services.FuelFunctions
                     {
                         xResult = theFunctionItems[intCountMax].Volume;
                     }
-                    #endregion
                 }
                 else
                 {
-                    #region FuelHistory, FuelHistory.cs - Блок #2
                     // This is the mirror of the direct branch for a table whose x falls as volume
                     // rises. The walk runs only while the reading is above the last point, and the
                     // comparisons are reversed.
@@ -237,7 +234,6 @@ namespace Navigator.Brivetia.Services.FuelFunctions
                     {
                         xResult = theFunctionItems[intCountMax].Volume;
                     }
-                    #endregion
                 }
             }
 
@@ -249,8 +245,8 @@ namespace Navigator.Brivetia.Services.FuelFunctions
         //--------------------------------------------------
         private decimal __CalcAnalog(int intMeanValue, int intPowerLevel)
         {
-            decimal decPower1 = Decimal.Divide(intMeanValue, 326531 / 10000M);
-            decimal decPower2 = Decimal.Divide(intPowerLevel, 326531 / 10000M);
+            decimal decPower1 = Decimal.Divide(intMeanValue, 32.6531M);
+            decimal decPower2 = Decimal.Divide(intPowerLevel, 32.6531M);
             decimal decCoef;
             decimal xResult = 0M;
 
@@ -260,7 +256,6 @@ namespace Navigator.Brivetia.Services.FuelFunctions
             {
                 if (IsDirect)
                 {
-                    #region FuelHistory, FuelHistory.cs - Блок #3
                     decCoef = 1M;
                     // The measured output is rescaled to the supply level recorded with the
                     // calibration point: coef = calibrated supply / measured supply. For example,
@@ -301,11 +296,9 @@ namespace Navigator.Brivetia.Services.FuelFunctions
                     {
                         xResult = theFunctionItems[intCountMax].Volume;
                     }
-                    #endregion
                 }
                 else
                 {
-                    #region FuelHistory, FuelHistory.cs - Блок #4
                     decCoef = 1M;
                     if (decPower2 > 0M && theFunctionItems[intCountMax].PowerLevel > 0M)
                         decCoef = theFunctionItems[intCountMax].PowerLevel / decPower2;
@@ -338,7 +331,6 @@ namespace Navigator.Brivetia.Services.FuelFunctions
                     {
                         xResult = theFunctionItems[intCountMax].Volume;
                     }
-                    #endregion
                 }
             }
 
@@ -365,7 +357,6 @@ namespace Navigator.Brivetia.Services.FuelFunctions
 
             if (IsDirect)
             {
-                #region FuelHistory, FuelHistory.cs - Блок #5
                 // A reading at or below the first value is clamped to the first volume. A reading
                 // at or above the last value is clamped to the last volume. Only values strictly
                 // between the two are interpolated.
@@ -402,11 +393,9 @@ namespace Navigator.Brivetia.Services.FuelFunctions
                         }
                     }
                 }
-                #endregion
             }
             else
             {
-                #region FuelHistory, FuelHistory.cs - Блок #6
                 // For an inverse table the clamps swap: a reading at or below the last value gives
                 // the last volume, and a reading at or above the first value gives the first
                 // volume.
@@ -443,7 +432,6 @@ namespace Navigator.Brivetia.Services.FuelFunctions
                         }
                     }
                 }
-                #endregion
             }
 
             return xResult > 0M ? xResult : 0M;
@@ -459,7 +447,7 @@ namespace Navigator.Brivetia.Services.FuelFunctions
             xResult.Latitude = xRow.Position_Latitude;
             xResult.Longitude = xRow.Position_Longitude;
             xResult.Speed = (int)(xRow.Position_Speed * 1.853M);
-            xResult.IsCorrect = (((int)xRow.Position_GPSStatus & 0x83) == 3);
+            xResult.IsCorrect = ((xRow.Position_GPSStatus & 0x83) == 3);
             if(IsStabilized)
             {
                 xResult.Volume = this.__CalcAnalog(MeanValue);
@@ -468,7 +456,7 @@ namespace Navigator.Brivetia.Services.FuelFunctions
             {
                 // The caller passes the mean value separately, while the supply comes from the
                 // row.
-                xResult.Volume = this.__CalcAnalog(MeanValue, (int)xRow.BaseMeasure_DACPower);
+                xResult.Volume = this.__CalcAnalog(MeanValue, xRow.BaseMeasure_DACPower);
             }
             return xResult;
         }
