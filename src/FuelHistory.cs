@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Linq.Expressions;
 using Navigator.Brivetia.Library.Calculator;
-using KCommon = Navigator.Brivetia.Services.FuelFunctions;
 
 namespace Navigator.Brivetia.Services.FuelFunctions
 {
@@ -90,7 +89,7 @@ namespace Navigator.Brivetia.Services.FuelFunctions
             {
                 // Errors are logged and turned into false. The contexts may still be partly set
                 // when this happens.
-                KCommon.NavigatorLogger.MethodError(xException, "");
+                NavigatorLogger.MethodError(xException, "");
                 Result = false;
             }
             return Result;
@@ -123,7 +122,6 @@ namespace Navigator.Brivetia.Services.FuelFunctions
                     var sPortCode1 = NavigatorUtilities.TestNull(GlobeDB.GetPropertyValue(ElementID, "PROPCAR.SENSOR.FUEL.LEVEL.PORT.1")).Trim().ToUpper();
                     var sPortCode2 = NavigatorUtilities.TestNull(GlobeDB.GetPropertyValue(ElementID, "PROPCAR.SENSOR.FUEL.LEVEL.PORT.2")).Trim().ToUpper();
 
-                    var mf = new MediaFilter();
                     Result = MeanFuel(nSN.Value, sPortCode1, sPortCode2, new PeriodTime { BeginPeriod = From, EndPeriod = To }, GlobeDB, UniversalDB);
                     // 250 is the highest believable speed in km/h. FillDistance compares it in
                     // m/s, so the limit is 250 / 3.6, about 69.4 m/s.
@@ -132,7 +130,7 @@ namespace Navigator.Brivetia.Services.FuelFunctions
             }
             catch (Exception e)
             {
-                KCommon.NavigatorLogger.MethodError(e, Function);
+                NavigatorLogger.MethodError(e, Function);
                 throw;
             }
 
@@ -179,7 +177,7 @@ namespace Navigator.Brivetia.Services.FuelFunctions
             // dropped.
             if (FuelHistory.Count > 0)
             {
-                theResultList = FuelHistory.Where(l => l.Volume > 0).ToList(); ;
+                theResultList = FuelHistory.Where(l => l.Volume > 0).ToList();
             }
             return theResultList;
         }
@@ -197,7 +195,6 @@ namespace Navigator.Brivetia.Services.FuelFunctions
             if (FuelHistory != null && FuelHistory.Count > 2)
             {
                 FuelHipotesa0 h = new FuelHipotesa0(Params);                                // собираем заправки и сливы в "сыром виде"
-                MediaFilter mf = new MediaFilter();
                 var FuelStateHistory = SetLevelState(FuelHistory, Params.CoefPrec);         // получаем тренды изменения уровня топлива между соседними точками
                 DoAnalize(h, FuelStateHistory);                                             // анализ уровня топлива - первичный  
 
@@ -332,7 +329,6 @@ namespace Navigator.Brivetia.Services.FuelFunctions
             if (FuelHistory != null && FuelHistory.Count > 2)
             {
                 FuelHipotesa1 h = new FuelHipotesa1(Params);                                // собираем заправки и сливы в "сыром виде"
-                MediaFilter mf = new MediaFilter();
                 var FuelStateHistory = SetLevelState(FuelHistory, Params.CoefPrec);         // получаем тренды изменения уровня топлива между соседними точками
                 DoDischargeAnalize(h, FuelStateHistory);                                             // анализ уровня топлива - первичный  
 
@@ -590,13 +586,13 @@ namespace Navigator.Brivetia.Services.FuelFunctions
             // flag methods need at least two points.
             if (theResultList.Count > 1)
             {
-                var theProcessor = new Navigator.Brivetia.Library.Calculator.CoordinateProcessor();
-                Navigator.Brivetia.Library.Calculator.PlainPoint thePlainPoint;
+                var theProcessor = new CoordinateProcessor();
+                PlainPoint thePlainPoint;
                 foreach (var item in theResultList)
                 {
                     // Zone shapes are tested in plane coordinates, so each point's longitude and
                     // latitude are converted to a plane before the Contains check.
-                    thePlainPoint = theProcessor.AngularToPlainGOST(new Navigator.Brivetia.Library.Calculator.AngularPoint(item.Longitude, item.Latitude));
+                    thePlainPoint = theProcessor.AngularToPlainGOST(new AngularPoint(item.Longitude, item.Latitude));
                     // FuelStationAreas builds a new list on every read, so the area list is
                     // rebuilt for each history point. FuelStations must be set first or this
                     // throws.
@@ -813,8 +809,8 @@ namespace Navigator.Brivetia.Services.FuelFunctions
                         // SegmentLength is multiplied by 1000, so d is in metres and Speed in m/s.
                         // For example, 500 m in 10 s is 50 m/s, or 180 km/h, which is under the
                         // 250 km/h limit.
-                        var d = (double)((double)KCommon.NavigatorUtilities.SegmentLength(listFuelLevels[i - 1].Longitude,
-                        listFuelLevels[i - 1].Latitude, listFuelLevels[i].Longitude, listFuelLevels[i].Latitude) * 1000);
+                        var d = (double)NavigatorUtilities.SegmentLength(listFuelLevels[i - 1].Longitude,
+                        listFuelLevels[i - 1].Latitude, listFuelLevels[i].Longitude, listFuelLevels[i].Latitude) * 1000;
                         var tm = (listFuelLevels[i].TimeEvent - listFuelLevels[i - 1].TimeEvent).TotalSeconds;
                         var Speed = 0.0;
                         // Two points with the same time give Speed 0, so their distance is always
@@ -833,8 +829,8 @@ namespace Navigator.Brivetia.Services.FuelFunctions
                             var j = i;
                             for (; j < listFuelLevels.Count; j++)
                             {
-                                d = (double)((double)KCommon.NavigatorUtilities.SegmentLength(listFuelLevels[i - 1].Longitude,
-                                    listFuelLevels[i - 1].Latitude, listFuelLevels[j].Longitude, listFuelLevels[j].Latitude) * 1000);
+                                d = (double)NavigatorUtilities.SegmentLength(listFuelLevels[i - 1].Longitude,
+                                    listFuelLevels[i - 1].Latitude, listFuelLevels[j].Longitude, listFuelLevels[j].Latitude) * 1000;
                                 tm = (listFuelLevels[j].TimeEvent - listFuelLevels[i - 1].TimeEvent).TotalSeconds;
                                 Speed = 0.0;
                                 if (tm > 0)
@@ -1279,9 +1275,9 @@ namespace Navigator.Brivetia.Services.FuelFunctions
                     {
                         theMean.Latitude = address.Position_Latitude;
                         theMean.Longitude = address.Position_Longitude;
-                        // A fix counts as correct only when bits 0, 1 and 7 of the GPS status read
-                        // 0, 1, 1 as a group: status 3 or 7 passes, 131 or 2 does not.
-                        theMean.IsCorrect = ((address.Position_GPSStatus & 131) == 3);
+                        // A fix counts as correct only when bits 0 and 1 of the GPS status are set and
+                        // bit 7 is clear: status 3 or 7 passes, 131 or 2 does not.
+                        theMean.IsCorrect = ((address.Position_GPSStatus & 0x83) == 3);
                         theMean.Speed = address.Position_Speed;
                     }
                 }

@@ -34,7 +34,7 @@ namespace Navigator.Brivetia.Services.FuelFunctions
         {
             refCmd.Parameters.Add(NameParam, SqlDbType.DateTime);
             refCmd.Parameters[NameParam].IsNullable = true;
-            refCmd.Parameters[NameParam].Value = DBNull.Value; ;
+            refCmd.Parameters[NameParam].Value = DBNull.Value;
         }
         public static void AddParamTime(SqlCommand refCmd, string NameParam, DateTime ValueParam)
         {
