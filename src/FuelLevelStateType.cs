@@ -1,8 +1,8 @@
 namespace Navigator.Brivetia.Services.FuelFunctions
 {
     /// <summary>
-    /// Pairs a fuel reading with an integer state; the values State may take are not defined in
-    /// this file.
+    /// Pairs a fuel reading with the trend that leads to it: State is 0 for a fall, 1 for a stable
+    /// level and 2 for a rise.
     /// </summary>
     public class FuelLevelStateType
     {

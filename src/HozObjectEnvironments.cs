@@ -14,7 +14,7 @@ namespace Navigator.Brivetia.Services.FuelFunctions
         public HozObjectEnvironments(GlobeDataContext GlobeDB, string UserName)
         {
             theHozObjects = new List<HozObjectEnvironment>();
-            // Rows without an element ID are skipped, so that Value cannot throw on line 671.
+            // Rows without an element ID are skipped, so that Value cannot throw below.
             IQueryable<Access_SelectEntitiesByCodeExtResult> iqAccesses = GlobeDB.Access_SelectEntitiesByCodeExt(UserName, "ELEMENT.HOZ").Where(r => r.EnableElement_ID.HasValue == true);
             foreach (Access_SelectEntitiesByCodeExtResult theAccess in iqAccesses)
             {
