@@ -5,7 +5,7 @@ using Xunit;
 
 namespace FuelFunctions.Tests
 {
-    /// <summary>J2 and J3: a vehicle's fuel history read from both databases.</summary>
+    /// <summary>A vehicle's fuel history read from both databases.</summary>
     public class FuelHistoryTests
     {
         static readonly DateTime T0 = new DateTime(2026, 12, 1, 10, 0, 0);

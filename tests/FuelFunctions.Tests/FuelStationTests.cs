@@ -5,7 +5,7 @@ using Xunit;
 
 namespace FuelFunctions.Tests
 {
-    /// <summary>J1: the fuel-station zones a login may see, loaded by ConnectToDataBases.</summary>
+    /// <summary>The fuel-station zones a login may see, loaded by ConnectToDataBases.</summary>
     public class FuelStationTests
     {
 

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace FuelFunctions.Tests
 {
-    /// <summary>J4 filters, J5 fills and drains by level trend, J8 travelled distance.</summary>
+    /// <summary>Filters, fills and drains by level trend, and travelled distance.</summary>
     public class TrendEventTests
     {
         readonly FuelHistory fuel = new FuelHistory();

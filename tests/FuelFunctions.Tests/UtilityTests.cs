@@ -9,7 +9,7 @@ using Xunit;
 
 namespace FuelFunctions.Tests
 {
-    /// <summary>J10-J15: NavigatorUtilities and NavigatorLogger.</summary>
+    /// <summary>NavigatorUtilities and NavigatorLogger.</summary>
     public class UtilityTests
     {
         static readonly DateTime Noon = new DateTime(2026, 12, 1, 12, 30, 15);

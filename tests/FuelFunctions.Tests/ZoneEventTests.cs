@@ -5,7 +5,7 @@ using Xunit;
 
 namespace FuelFunctions.Tests
 {
-    /// <summary>J6 and J7: fills found where the vehicle stood in a fuel-station zone loaded by ConnectToDataBases.</summary>
+    /// <summary>Fills found where the vehicle stood in a fuel-station zone loaded by ConnectToDataBases.</summary>
     public class ZoneEventTests
     {
         readonly FuelHistory fuel = new FuelHistory("G600", "j6user");
